@@ -146,6 +146,15 @@ namespace Gpx
         {
             return null;
         }
+
+        /// <summary>
+        /// True when the id is given and is the one GetCurrentPatientId reports.
+        /// </summary>
+        public virtual bool IsPatientOpen(string patientId)
+        {
+            return StringUtils.IsNotBlank(patientId) && patientId.Equals(GetCurrentPatientId());
+        }
+
         /// <summary>
         /// Also called unconditionally by GetExtract, so it must be overridden as well.
         /// </summary>

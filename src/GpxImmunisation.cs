@@ -1,5 +1,5 @@
 using System;
-using Melvador.Util;
+using Ers.Util;
 
 namespace Gpx
 {
