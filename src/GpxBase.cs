@@ -222,9 +222,10 @@ namespace Gpx
         {
             var extract = new GpxExtract();
             {
-                DateTime minEnteredDate = DateTimeUtils.MIN_DATE;
-                DateTime minEnteredDateForPathologyReports = DateTimeUtils.MIN_DATE;
-                // With CurrentOnly, most categories are limited to entries made from today onward.
+                DateTime minEnteredDate = filter.MinEnteredDate;
+                DateTime minEnteredDateForPathologyReports = filter.MinEnteredDate;
+                // Both dates start at the filter's MinEnteredDate. With CurrentOnly, most categories
+                // are limited to entries made from today onward instead.
                 // Pathology goes back one month, so running on 15 March would include reports from
                 // 15 February.
                 if (filter.CurrentOnly)
@@ -255,12 +256,12 @@ namespace Gpx
                 if (filter.ExtractMedications)
                 {
                     List<GpxMedication> entries = GetMedications(patientId, minEnteredDate);
-                    // Checks today's medications first, and pulls medications at all only if there
-                    // is at least one.
+                    // Checks the medications from the cut-off first, and pulls medications at all only
+                    // if there is at least one.
                     if (entries.Count > 0)
                     {
                         // When filtered by date, the full history is re-fetched. Everything still
-                        // current is kept, even if it was entered before today; only non-current
+                        // current is kept, even if it was entered before the cut-off; only non-current
                         // entries older than the cut-off are dropped.
                         if (minEnteredDate != DateTimeUtils.MIN_DATE)
                         {

@@ -70,5 +70,19 @@ namespace Gpx.Tests
             Assert.False(extract.IsEmpty());
             Assert.Empty(adapter.GetDocumentContent(extract.Documents[0]));
         }
+
+        [Fact]
+        public void MinEnteredDateIsHandedOnAndKeepsCurrentMedications()
+        {
+            TestAdapter adapter = new TestAdapter();
+            GpxExtractFilter filter = new GpxExtractFilter();
+            filter.MinEnteredDate = new DateTime(2010, 1, 1);
+
+            GpxExtract extract = adapter.GetExtract("P1", "42", filter);
+
+            Assert.Equal(9, adapter.Received.Count);
+            Assert.All(adapter.Received.Values, date => Assert.Equal(filter.MinEnteredDate, date));
+            Assert.Equal(new[] { "current", "recent" }, extract.Medications.Select(m => m.Drug.Value).ToArray());
+        }
     }
 }
