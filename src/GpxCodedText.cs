@@ -108,7 +108,7 @@ namespace Gpx
 			return GetGpxCode(terminology).Code;
 		}
 
-		[XmlElement("codes",Order=2)]
+		[XmlElement("codes",Order=0)]
 		public List<GpxCode> Codes
 		{
 			get{return _codes;}

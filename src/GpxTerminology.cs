@@ -213,7 +213,7 @@ namespace Gpx
 		public static readonly GpxCodedText SNOMED_SEEN_BY_PODIATRIST = new GpxCodedText(SNOMED_CT, "185303007", "Seen by Podiatrist");
 		public static readonly GpxCodedText SNOMED_FOOT_DEFORMITY = new GpxCodedText(SNOMED_CT, "299561000", "Foot Deformity");
 		public static readonly GpxCodedText SNOMED_FOOT_LESION = new GpxCodedText(SNOMED_CT, "240025005", "Foot Lesion");
-		public static readonly GpxCodedText SNOMED_FOOT_ULCER = new GpxCodedText(SNOMED_CT, "95345008", "Foor Ulcer");
+		public static readonly GpxCodedText SNOMED_FOOT_ULCER = new GpxCodedText(SNOMED_CT, "95345008", "Foot Ulcer");
 		public static readonly GpxCodedText SNOMED_PERIPHERAL_VASCULAR_DISEASE = new GpxCodedText(SNOMED_CT, "400047006", "Peripheral Vascular Disease");
 		public static readonly GpxCodedText SNOMED_PERIPHERAL_NEUROPATHY = new GpxCodedText(SNOMED_CT, "424736006", "Peripheral Neuropathy");
 		public static readonly GpxCodedText GPX_FOOT_ASSESSMENT_COMMENTS = new GpxCodedText(GPX, "FOOTASSESSMENTCOMMENTS", "Comments");

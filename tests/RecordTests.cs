@@ -42,5 +42,15 @@ namespace Gpx.Tests
             Assert.StartsWith("AdverseReacion[", new GpxAdverseReaction().ToString());
             Assert.StartsWith("Diagnosis[", new GpxDiagnosis().ToString());
         }
+
+        [Fact]
+        public void CodedTextReadsBackFromXml()
+        {
+            GpxCodedText back = FromXml<GpxCodedText>(ToXml(new GpxCodedText("ICPC", "K86", "Hypertension")));
+
+            Assert.Equal("Hypertension", back.Value);
+            Assert.Equal("K86", back.Code);
+            Assert.Equal("ICPC", back.TerminologyId);
+        }
     }
 }
