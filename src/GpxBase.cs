@@ -256,13 +256,13 @@ namespace Gpx
                 if (filter.ExtractMedications)
                 {
                     List<GpxMedication> entries = GetMedications(patientId, minEnteredDate);
-                    // Checks the medications from the cut-off first, and pulls medications at all only
-                    // if there is at least one.
+                    // Checks the medications from the cut-off first, and pulls medications at all
+                    // only if there is at least one.
                     if (entries.Count > 0)
                     {
                         // When filtered by date, the full history is re-fetched. Everything still
-                        // current is kept, even if it was entered before the cut-off; only non-current
-                        // entries older than the cut-off are dropped.
+                        // current is kept, even if it was entered before the cut-off; only
+                        // non-current entries older than the cut-off are dropped.
                         if (minEnteredDate != DateTimeUtils.MIN_DATE)
                         {
                             entries = GetMedications(patientId, DateTimeUtils.MIN_DATE);

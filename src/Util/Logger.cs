@@ -12,7 +12,7 @@ namespace Ers.Util
         public static void LogDebug(string message)
         {
             // Trace has no separate debug method, so debug messages go out as information.
-            Trace.TraceInformation(DateTime.Now.ToString() + ": " + message);
+            LogInfo(message);
         }
 
         public static void LogInfo(string message)
