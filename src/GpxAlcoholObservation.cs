@@ -41,13 +41,13 @@ namespace Gpx
 
 
         /// <summary>
-        /// An item qualifies only if its name is SNOMED and its code matches one of the known
-        /// alcohol codes. The GPX-specific codes are compared by code alone, so they must not clash
-        /// with other SNOMED codes.
+        /// An item qualifies only if its name is SNOMED or GPX and its code matches one of the known
+        /// alcohol codes. The codes are compared by code alone, so the GPX-specific ones must not
+        /// clash with other SNOMED codes.
         /// </summary>
         public static bool IsAlcoholObservationItem(GpxObservationItem item)
         {
-            return (GpxTerminology.IsSnomed(item.Name) &&
+            return ((GpxTerminology.IsSnomed(item.Name) || item.Name.ContainsTerminology(GpxTerminology.GPX)) &&
                 (item.Name.Code == GpxTerminology.SNOMED_DRINKS_ALCOHOL.Code ||
                  item.Name.Code == GpxTerminology.SNOMED_ALCOHOL_INTAKE.Code ||
                  item.Name.Code == GpxTerminology.GPX_ALCOHOL_STATUS_CODE.Code ||
@@ -224,7 +224,7 @@ namespace Gpx
                 {
                     if (_comments == null)
                     {
-                        _comments = new GpxObservationItem(ObservationDate, GpxTerminology.SNOMED_COMMENTS, value);
+                        _comments = new GpxObservationItem(ObservationDate, GpxTerminology.GPX_ALCOHOL_COMMENTS, value);
                         Add(_comments);
                     }
                     else

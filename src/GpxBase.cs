@@ -308,7 +308,7 @@ namespace Gpx
 
         /// <summary>
         /// Maps an Australian postcode to its state by leading digits. The "26" test has to precede
-        /// "2", otherwise ACT codes would return NSW. Codes starting with 7, 8 or 9, and empty
+        /// "2", otherwise ACT codes would return NSW. Codes starting with 8 or 9, and empty
         /// strings, return null.
         /// </summary>
         protected static string GetStateForPostcode(string postcode)
@@ -344,6 +344,10 @@ namespace Gpx
             else if (postcode.StartsWith("6"))
             {
                 return "WA";
+            }
+            else if (postcode.StartsWith("7"))
+            {
+                return "TAS";
             }
             else
             {

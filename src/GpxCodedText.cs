@@ -36,7 +36,7 @@ namespace Gpx
 
 		/// <summary>
 		/// TerminologyId and Code read or write the single stored code and throw once more than one
-		/// code is held.
+		/// code is held, so the XML serializer writes them only while exactly one code is held.
 		/// </summary>
 		[XmlElement("terminology_id",Order=1)]
 		public string TerminologyId
@@ -62,6 +62,16 @@ namespace Gpx
 			{
 				getCode().Code=StringUtils.Trim(value);
 			}
+		}
+
+		public bool ShouldSerializeTerminologyId()
+		{
+			return _codes.Count==1;
+		}
+
+		public bool ShouldSerializeCode()
+		{
+			return _codes.Count==1;
 		}
 
 		/// <summary>

@@ -24,12 +24,12 @@ namespace Gpx {
 		public DateTime? ResolvedDate { get { return _resolvedDate; } set { _resolvedDate = value; } }
 
 		/// <summary>
-		/// Created up front and exposed without a setter, so callers fill in the existing coded
-		/// text and it is never null.
+		/// Created up front, so callers can fill in the existing coded text; the setter lets the
+		/// XML serializer write and read it.
 		/// </summary>
 		private GpxCodedText _diagnosisName = new GpxCodedText();
 		[XmlElement("diagnosis_name", Order=4)]
-		public GpxCodedText DiagnosisName { get { return _diagnosisName; } }
+		public GpxCodedText DiagnosisName { get { return _diagnosisName; } set { _diagnosisName = value; } }
 
 		private bool? _active = null;
 		[XmlElement("active", Order=5)]

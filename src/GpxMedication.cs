@@ -18,8 +18,8 @@ namespace Gpx
 		private DateTime _enteredDate;
 		private bool _current;
 		/// <summary>
-		/// The coded-text members are created up front and exposed get-only, so callers fill them
-		/// in place and they are never null.
+		/// The coded-text members are created up front, so callers can fill them in place; their
+		/// setters let the XML serializer write and read them.
 		/// </summary>
 		private GpxCodedText _drug = new GpxCodedText ();
 		private GpxCodedText _genericName = new GpxCodedText ();
@@ -52,14 +52,11 @@ namespace Gpx
 		#endregion
 
 		#region Drug
-		/// <summary>
-		/// Get-only, so XmlSerializer fills the existing instance on read rather than assigning a
-		/// new one.
-		/// </summary>
 		[XmlElement ( "drug", Order=3 )]
 		public GpxCodedText Drug
 		{
 			get { return _drug; }
+			set { _drug = value; }
 		}
 		#endregion
 		
@@ -68,6 +65,7 @@ namespace Gpx
 		public GpxCodedText GenericName
 		{
 			get { return _genericName; }
+			set { _genericName = value; }
 		}
 		#endregion
 
@@ -76,6 +74,7 @@ namespace Gpx
 		public GpxCodedText TherapeuticClass
 		{
 			get { return _therapeuticClass; }
+			set { _therapeuticClass = value; }
 		}
 		#endregion
 
@@ -84,6 +83,7 @@ namespace Gpx
 		public GpxCodedText Reason
 		{
 			get { return _reason; }
+			set { _reason = value; }
 		}
 		#endregion
 

@@ -44,6 +44,7 @@ namespace Gpx {
 		/// </summary>
 		public bool ServiceOn() {
 			try {
+				ServiceOff();
 				host = new ServiceHost(service, new Uri(GpxNamedPipeService.URI));
 				host.AddServiceEndpoint(typeof(IGpxNamedPipeService), new NetNamedPipeBinding(), this.pipeName);
 				host.Open();
@@ -56,7 +57,9 @@ namespace Gpx {
 			return operational;
 		}
 		public void ServiceOff() {
-			if (this.host != null && host.State != CommunicationState.Closed)
+			if (this.host != null && host.State == CommunicationState.Faulted)
+				this.host.Abort();
+			else if (this.host != null && host.State != CommunicationState.Closed)
 				this.host.Close();
 			this.operational = false;
 		}
@@ -101,7 +104,7 @@ namespace Gpx {
 		}
 		/// <summary>
 		/// Sends one message to the receiver listening on the given pipe name; throws if no
-		/// receiver is listening. The channel is not closed after sending.
+		/// receiver is listening. The channel is closed after sending, or aborted when sending fails.
 		/// </summary>
 		public static void SendMessage(String message, String PipeName) {
 			EndpointAddress endpointAddress =
@@ -109,7 +112,14 @@ namespace Gpx {
 
 			IGpxNamedPipeService proxy =
 				ChannelFactory<IGpxNamedPipeService>.CreateChannel(new NetNamedPipeBinding(), endpointAddress);
-			proxy.PipeIn(message);
+			try {
+				proxy.PipeIn(message);
+				((IClientChannel)proxy).Close();
+			}
+			catch {
+				((IClientChannel)proxy).Abort();
+				throw;
+			}
 		}
 	}
 }

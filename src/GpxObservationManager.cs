@@ -85,15 +85,15 @@ namespace Gpx
 
                 foreach (GpxObservationItem item in observationGroup)
                 {                    
-                    // The code loop does not break after a match. An item that matches two search
-                    // codes is added to the removed map twice, and Remove runs twice on it, which
-                    // can also take out an equal item later in the group.
+                    // The code loop stops at the first match, so an item that matches two search
+                    // codes is moved once.
                     foreach (GpxCode searchCode in searchCodes)
                     {
                         if (item.Name.ContainsCode(searchCode))
                         {
                             AddObservationItemToMap(removedObservationsMap, key, item);
                             removedObservations.Add(item);
+                            break;
                         }
                     }
                 }

@@ -35,11 +35,11 @@ namespace Gpx {
 		}
 
 		/// <summary>
-		/// Tells whether an item belongs to an eye assessment. Anything failing the SNOMED check is
-		/// rejected before its code is compared, including the GPX-coded entries.
+		/// Tells whether an item belongs to an eye assessment. Only SNOMED and GPX names get their
+		/// code compared.
 		/// </summary>
 		public static bool IsEyeObservationItem(GpxObservationItem item) {
-			if (!GpxTerminology.IsSnomed(item.Name))
+			if (!GpxTerminology.IsSnomed(item.Name) && !item.Name.ContainsTerminology(GpxTerminology.GPX))
 				return false;
 
 			// Compares codes only, not the coding system.
@@ -316,7 +316,7 @@ namespace Gpx {
 
 		public static bool IsFootObservationItem(GpxObservationItem item) {
 
-			if (!GpxTerminology.IsSnomed(item.Name))
+			if (!GpxTerminology.IsSnomed(item.Name) && !item.Name.ContainsTerminology(GpxTerminology.GPX))
 				return false;
 
 			return (item.Name.Code == GpxTerminology.SNOMED_FOOT_ASSESSMENT.GetCode("SNOMED-CT")

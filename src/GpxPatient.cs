@@ -175,8 +175,8 @@ namespace Gpx
 
 		#region Address
 		/// <summary>
-		/// Created on first read so callers and the serializer always get an instance; there is no
-		/// setter.
+		/// Created on first read so callers and the serializer always get an instance; the setter
+		/// lets the serializer read it back.
 		/// </summary>
 		[XmlElement ( "address", Order=11 )]
 		public GpxAddress Address
@@ -188,6 +188,7 @@ namespace Gpx
 				
 				return _address;
 			}
+			set { _address = value; }
 		}
 		#endregion
 

@@ -150,7 +150,8 @@ namespace Gpx
 		[XmlElement ( "address", Order=9 )]
 		public GpxAddress Address
 		{
-			// Created on first read so the address is never null; there is no setter.
+			// Created on first read so callers get an instance; the setter lets the serializer
+			// read it back.
 			get
 			{
 				if (_address == null)
@@ -158,6 +159,7 @@ namespace Gpx
 				
 				return _address;
 			}
+			set { _address = value; }
 		}
 		#endregion
 

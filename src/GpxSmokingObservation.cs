@@ -30,9 +30,9 @@ namespace Gpx
 
 		public static Boolean IsSmokingObservationItem(GpxObservationItem item)
 		{
-			// Comments are tested against a GPX terminology code, but the item must still pass the
-			// SNOMED check first.
-			return GpxTerminology.IsSnomed(item.Name) &&
+			// Comments carry a GPX terminology code, so a GPX name passes the terminology check as
+			// well as a SNOMED one.
+			return (GpxTerminology.IsSnomed(item.Name) || item.Name.ContainsTerminology(GpxTerminology.GPX)) &&
 				(item.Name.Code == GpxTerminology.SNOMED_SMOKER.GetCode("SNOMED-CT") ||
                 item.Name.Code == GpxTerminology.SNOMED_SMOKES_AMOUNT.GetCode("SNOMED-CT") ||
 				item.Name.Code == GpxTerminology.GPX_SMOKING_COMMENTS.GetCode("GPX"));
@@ -109,9 +109,7 @@ namespace Gpx
 				{
 					if(_comments==null)
 					{
-						// Uses SNOMED_COMMENTS, while IsSmokingObservationItem looks for
-						// GPX_SMOKING_COMMENTS.
-						_comments=new GpxObservationItem(ObservationDate, GpxTerminology.SNOMED_COMMENTS, value);
+						_comments=new GpxObservationItem(ObservationDate, GpxTerminology.GPX_SMOKING_COMMENTS, value);
 						Add(_comments);
 					}
 					else

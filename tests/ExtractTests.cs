@@ -196,7 +196,7 @@ namespace Gpx.Tests
             Assert.Equal("NSW", TestAdapter.State("2000"));
             Assert.Equal("NT", TestAdapter.State("0800"));
             Assert.Equal("WA", TestAdapter.State("6000"));
-            Assert.Null(TestAdapter.State("7000"));
+            Assert.Equal("TAS", TestAdapter.State("7000"));
             Assert.Null(TestAdapter.State(null));
         }
 

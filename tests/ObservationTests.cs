@@ -207,14 +207,26 @@ namespace Gpx.Tests
         }
 
         [Fact]
-        public void ItemTestsNeedASnomedName()
+        public void ItemTestsNeedASnomedOrGpxName()
         {
             Assert.True(GpxAlcoholObservation.IsAlcoholObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_DRINKS_ALCOHOL, "true")));
             Assert.True(GpxBodyMeasurementObservation.IsBodyObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_BMI, "22")));
             Assert.True(GpxEyeAssessmentObservation.IsEyeObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_RETINA_RIGHT_EYE, "ok")));
             Assert.True(GpxFootAssessmentObservation.IsFootObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_FOOT_LESION, "False")));
             Assert.True(GpxSmokingObservation.IsSmokingObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_SMOKER, "No")));
-            Assert.False(GpxSmokingObservation.IsSmokingObservationItem(new GpxObservationItem(null, GpxTerminology.GPX_SMOKING_COMMENTS, "x")));
+            Assert.True(GpxSmokingObservation.IsSmokingObservationItem(new GpxObservationItem(null, GpxTerminology.GPX_SMOKING_COMMENTS, "x")));
+            Assert.True(GpxEyeAssessmentObservation.IsEyeObservationItem(new GpxObservationItem(null, GpxTerminology.GPX_FUNDUS_LAST_EXAM_DATE, "x")));
+            Assert.True(GpxFootAssessmentObservation.IsFootObservationItem(new GpxObservationItem(null, GpxTerminology.GPX_FOOT_ASSESSMENT_COMMENTS, "x")));
+            Assert.False(GpxFootAssessmentObservation.IsFootObservationItem(new GpxObservationItem(null, new GpxCodedText("LOCAL", "FOOTASSESSMENTCOMMENTS", "x"), "x")));
+
+            // The items the classes create for their comments are their own items.
+            GpxSmokingObservation smoking = new GpxSmokingObservation(Day1);
+            smoking.Comments = "quit";
+            GpxAlcoholObservation alcohol = new GpxAlcoholObservation(Day1);
+            alcohol.Comments = "rarely";
+            alcohol.AlcoholStatus = "Social";
+            Assert.True(GpxSmokingObservation.IsSmokingObservationItem(smoking.Single()));
+            Assert.All(alcohol, item => Assert.True(GpxAlcoholObservation.IsAlcoholObservationItem(item)));
             Assert.False(GpxBodyMeasurementObservation.IsBodyObservationItem(new GpxObservationItem(null, GpxTerminology.SNOMED_PULSE, "60")));
         }
     }

@@ -206,18 +206,34 @@ namespace Gpx.Tests
             Assert.Contains("<surname>Lee</surname>", xml);
             Assert.Contains("<atsi>true</atsi>", xml);
             Assert.Equal(GpxGenderCode.NotStated, FromXml<GpxPatient>(xml).Gender);
+            patient.Address.Postcode = "7000";
+            Assert.Equal("7000", FromXml<GpxPatient>(ToXml(patient)).Address.Postcode);
 
             GpxProvider provider = new GpxProvider();
             provider.ProviderNumber = "2426621B";
-            Assert.Equal("2426621B", FromXml<GpxProvider>(ToXml(provider)).ProviderNumber);
+            provider.Address.Suburb = "Hobart";
+            GpxProvider providerBack = FromXml<GpxProvider>(ToXml(provider));
+            Assert.Equal("2426621B", providerBack.ProviderNumber);
+            Assert.Equal("Hobart", providerBack.Address.Suburb);
 
             GpxMedication medication = new GpxMedication();
             medication.Current = true;
-            Assert.True(FromXml<GpxMedication>(ToXml(medication)).Current);
+            medication.Drug.setCodedText("Aspirin", GpxTerminology.MIMS, "1234");
+            medication.GenericName.Value = "aspirin";
+            medication.TherapeuticClass.Value = "analgesic";
+            medication.Reason.Value = "pain";
+            GpxMedication medicationBack = FromXml<GpxMedication>(ToXml(medication));
+            Assert.True(medicationBack.Current);
+            Assert.Equal("[MIMS:1234]: Aspirin", medicationBack.Drug.ToString());
+            Assert.Equal(new[] { "aspirin", "analgesic", "pain" },
+                new[] { medicationBack.GenericName.Value, medicationBack.TherapeuticClass.Value, medicationBack.Reason.Value });
 
             GpxDiagnosis diagnosis = new GpxDiagnosis();
             diagnosis.DiagnosisDate = new GpxPartialDate(2010, 3, null);
-            Assert.Equal(3, FromXml<GpxDiagnosis>(ToXml(diagnosis)).DiagnosisDate.Month);
+            diagnosis.DiagnosisName.Value = "Asthma";
+            GpxDiagnosis diagnosisBack = FromXml<GpxDiagnosis>(ToXml(diagnosis));
+            Assert.Equal(3, diagnosisBack.DiagnosisDate.Month);
+            Assert.Equal("Asthma", diagnosisBack.DiagnosisName.Value);
 
             Assert.Equal("K86", FromXml<GpxCode>(ToXml(new GpxCode("ICPC", "K86"))).Code);
         }
@@ -230,6 +246,11 @@ namespace Gpx.Tests
             Assert.Equal("Hypertension", back.Value);
             Assert.Equal("K86", back.Code);
             Assert.Equal("ICPC", back.TerminologyId);
+
+            GpxCodedText twoCodes = new GpxCodedText("ICPC", "K86", "Hypertension");
+            twoCodes.Codes.Add(new GpxCode(GpxTerminology.SNOMED_CT, "38341003"));
+            back = FromXml<GpxCodedText>(ToXml(twoCodes));
+            Assert.Equal("[ICPC:K86][SNOMED-CT:38341003]: Hypertension", back.ToString());
         }
     }
 }
